@@ -11,8 +11,8 @@ using UnityEngine.UI;
 /// </summary>
 public class GameScene {
 	// Screen of 600×800 pixels, 100 pixels a world unit; cell (x, y) is centred at (90 + 28x, 140 + 28y).
-	public const int itsScreenWidth = 600;
-	public const int itsScreenHeight = 800;
+	private const int itsScreenWidth = 600;
+	private const int itsScreenHeight = 800;
 
 	private readonly List<Button> itsButtons = new List<Button>();
 	public Transform itsField;
@@ -134,7 +134,7 @@ public class GameScene {
 		itsVolumeSlider.maxValue = 1000f;
 		MakeImage("Background", itsVolumeSlider.transform);
 		MakeImage("Fill", Make("Fill Area", itsVolumeSlider.transform).transform);
-		itsVolumeSlider.targetGraphic = MakeImage("Handle", Make("Handle Slide Area", itsVolumeSlider.transform).transform);
+		MakeImage("Handle", Make("Handle Slide Area", itsVolumeSlider.transform).transform);
 		itsVolumeText = Make("AudioVolumeValue", itsAudioWindow.transform).AddComponent<Text>();
 		MakeButton("CloseButton", itsAudioWindow.transform, true).onClick.AddListener(theSettingManager.CloseAudio);
 		itsWinSizeWindow = MakeImage("WinSizeWindow", theSettingPanel.transform).gameObject;
@@ -188,7 +188,6 @@ public class GameScene {
 	private Button MakeButton(string theName, Transform theParent, bool isInteractable) {
 		Image theImage = MakeImage(theName, theParent);
 		Button theButton = theImage.gameObject.AddComponent<Button>();
-		theButton.targetGraphic = theImage;
 		theButton.interactable = isInteractable;
 		itsButtons.Add(theButton);
 		return theButton;

@@ -143,6 +143,7 @@ public class GameTests {
 		Assert.True(Application.isQuitCalled);
 		Assert.Contains("Application.Quit", itsOutput.ToString());
 		Assert.Contains("Fader: covering, alpha 1.00", itsScene.Screen());
+		Assert.Contains("Bugs --  Tries --", itsScene.Screen());
 	}
 
 	// -- The rules the jobs rest on.

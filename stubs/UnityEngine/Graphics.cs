@@ -33,14 +33,13 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D theTexture, Rect theRect, Vector2 thePivot, float thePixelsPerUnit, uint theExtrude, SpriteMeshType theMeshType) {
 			if (theRect.x < 0 || theRect.y < 0 || theTexture.width < theRect.x + theRect.width || theTexture.height < theRect.y + theRect.height) {
 				throw new ArgumentException("Sprite rect lies outside the texture " + theTexture.name);
 			}
-			return new Sprite { texture = theTexture, rect = theRect };
+			return new Sprite { rect = theRect };
 		}
 
 		public static Sprite Create(Texture2D theTexture, Rect theRect, Vector2 thePivot, float thePixelsPerUnit, uint theExtrude, SpriteMeshType theMeshType, Vector4 theBorder) {

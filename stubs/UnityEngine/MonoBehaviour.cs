@@ -79,10 +79,8 @@ namespace UnityEngine {
 		}
 
 		// Message methods are found by name, private ones too.
-		internal bool Call(string theName, object[] theArgs) {
-			MethodInfo theMethod = Find(theName);
-			theMethod?.Invoke(this, theArgs);
-			return theMethod != null;
+		internal void Call(string theName, object[] theArgs) {
+			Find(theName)?.Invoke(this, theArgs);
 		}
 	}
 

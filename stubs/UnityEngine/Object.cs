@@ -156,20 +156,17 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string theName, SendMessageOptions theOptions) {
-			Send(theName, new object[0], theOptions);
+			Send(theName, new object[0]);
 		}
 
 		public void SendMessage(string theName, object theValue, SendMessageOptions theOptions) {
-			Send(theName, new[] { theValue }, theOptions);
+			Send(theName, new[] { theValue });
 		}
 
-		void Send(string theName, object[] theArgs, SendMessageOptions theOptions) {
-			bool isReceived = false;
+		// Calls the method of that name on every behaviour of the object, if it has one.
+		void Send(string theName, object[] theArgs) {
 			foreach (MonoBehaviour theBehaviour in gameObject.itsComponents.FindAll(c => c is MonoBehaviour)) {
-				isReceived |= theBehaviour.Call(theName, theArgs);
-			}
-			if (!isReceived && theOptions == SendMessageOptions.RequireReceiver) {
-				Console.WriteLine("SendMessage " + theName + " has no receiver!");
+				theBehaviour.Call(theName, theArgs);
 			}
 		}
 	}
