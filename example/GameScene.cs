@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -24,7 +25,7 @@ public class GameScene {
 	private Image itsHelpContent;
 	private GameObject itsAudioWindow;
 	private GameObject itsWinSizeWindow;
-	private Slider itsVolumeSlider;
+	public Slider itsVolumeSlider;
 	private Text itsVolumeText;
 	private Image itsFaderImage;
 
@@ -227,7 +228,7 @@ public class GameScene {
 		switch (theWords[0]) {
 		case "move":
 		case "click":
-			Input.mousePosition = new Vector3(float.Parse(theWords[1]), float.Parse(theWords[2]), 0f);
+			Input.mousePosition = new Vector3(float.Parse(theWords[1], CultureInfo.InvariantCulture), float.Parse(theWords[2], CultureInfo.InvariantCulture), 0f);
 			if (theWords[0] == "click") {
 				Input.SetMouseButton(0, true);
 				Engine.Step();
@@ -246,9 +247,10 @@ public class GameScene {
 		case "slide":
 			// A drag: the button is held on the slider, above the board, while the value moves.
 			if (itsVolumeSlider.gameObject.activeInHierarchy && itsVolumeSlider.interactable) {
+				float theValue = float.Parse(theWords[1], CultureInfo.InvariantCulture);
 				Input.mousePosition = new Vector3(300f, 700f, 0f);
 				Input.SetMouseButton(0, true);
-				itsVolumeSlider.value = float.Parse(theWords[1]);
+				itsVolumeSlider.value = theValue;
 				Engine.Step();
 				Input.SetMouseButton(0, false);
 			} else {
@@ -256,7 +258,7 @@ public class GameScene {
 			}
 			break;
 		case "wait":
-			Engine.Run(float.Parse(theWords[1]));
+			Engine.Run(float.Parse(theWords[1], CultureInfo.InvariantCulture));
 			return;
 		default:
 			Console.WriteLine("Commands: move X Y, click X Y, press NAME, slide V, wait S");

@@ -6,7 +6,12 @@ GameScene theScene = GameScene.Load();
 Console.Write(theScene.Screen());
 string theLine;
 while (!Application.isQuitCalled && (theLine = Console.ReadLine()) != null) {
-	theScene.Command(theLine);
+	try {
+		theScene.Command(theLine);
+	} catch (Exception theError) when (theError is FormatException || theError is IndexOutOfRangeException) {
+		// A line short of a word or a number is answered; it does not end the game.
+		Console.WriteLine("Not understood: " + theError.Message);
+	}
 	Console.Write(theScene.Screen());
 }
 // Closing the window quits the application too, which writes the preferences.

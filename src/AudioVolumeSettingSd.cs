@@ -72,6 +72,8 @@ public class AudioVolumeSettingSd : MonoBehaviour {
 	public void ChangeAudioVolume(float theValue){
 		// Slider changes while disabled are ignored, including any made by code.
 		if (isOperationAvail) {
+			// The target is stored first, so the ramp sees it even when no button is held.
+			itsTargetPosition = theValue;
 			// テスト音の出力
 			if (! isAudioTestOn) {
 				// The test sound and the ramp coroutine start only once per drag; later calls only
@@ -80,7 +82,6 @@ public class AudioVolumeSettingSd : MonoBehaviour {
 				isAudioTestOn = true;
 				StartCoroutine ("AudioTestSequence");
 			}
-			itsTargetPosition = theValue;
 			if (itsAudioVolumeDisplay) {
 				itsAudioVolumeDisplay.text = (Mathf.RoundToInt(theValue / 10f)).ToString ();
 			}

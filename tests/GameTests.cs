@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -118,9 +119,15 @@ public class GameTests {
 		Assert.Equal(theVolume, AudioListener.volume, 4);
 		Assert.Contains("Volume: 30 ", itsScene.Screen());
 		Assert.Equal(300, PlayerPrefs.GetInt("AudioVolume", -1));
+		// A keyboard step moves the slider with no button held.
+		itsScene.itsVolumeSlider.value = 400f;
+		Engine.Run(0.5f);
+		theVolume = (Mathf.Pow(101f, 0.4f) - 1f) / 100f;
+		Assert.Equal(theVolume, AudioListener.volume, 4);
+		Assert.Equal(400, PlayerPrefs.GetInt("AudioVolume", -1));
 		AudioListener.volume = 1f;
 		Open(1);
-		Assert.Contains("Volume: 30 ", itsScene.Screen());
+		Assert.Contains("Volume: 40 ", itsScene.Screen());
 		Assert.Equal(theVolume, AudioListener.volume, 4);
 	}
 
@@ -144,6 +151,23 @@ public class GameTests {
 		Assert.Contains("Application.Quit", itsOutput.ToString());
 		Assert.Contains("Fader: covering, alpha 1.00", itsScene.Screen());
 		Assert.Contains("Bugs --  Tries --", itsScene.Screen());
+	}
+
+	// The start: a line it can't read is answered, numbers read alike in every culture, and the level is saved at the end.
+	[Fact]
+	public void StartReadsEachLineAndSavesTheLevelAtTheEndOfInput() {
+		File.Delete(PlayerPrefs.path);
+		CultureInfo theCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Console.SetIn(new StringReader("wait 1\npress AudioButton\nslide 420\nclick 5\nslide x\nwait 0.5\n"));
+		try {
+			typeof(GameScene).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+		} finally {
+			CultureInfo.CurrentCulture = theCulture;
+		}
+		Assert.Equal(2, itsOutput.ToString().Split("Not understood").Length - 1);
+		Assert.InRange(Time.time, 2.5f, 2.6f);
+		Assert.Contains("AudioVolume=420", File.ReadAllText(PlayerPrefs.path));
 	}
 
 	// -- The rules the jobs rest on.
