@@ -85,7 +85,7 @@ public class GameScene {
 		theFieldController.itsBaseCell = theCell;
 
 		Transform theTop = Make("UiTop", null).transform;
-		theTop.gameObject.AddComponent<UiSpriteStup>();
+		theTop.gameObject.AddComponent<UiSpriteSetup>();
 		theTop.gameObject.AddComponent<TitleAction>().itsVersionText = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "version.txt")));
 		itsBugDisplay = Display("BugRemainDisplay", theTop);
 		itsTryDisplay = Display("TryRemainDisplay", theTop);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Skins the title UI once in Awake, then removes itself. Each button gets a start index into the
 /// shared button sprite array, spaced four apart.
 /// </summary>
-public class UiSpriteStup: MonoBehaviour {
+public class UiSpriteSetup: MonoBehaviour {
 
 	void Awake () {
 		var itsNumber = GameSpriteProvider.GetUiDigits ();
