@@ -250,9 +250,9 @@ public class GlobalFader : MonoBehaviour {
 		if( itsDoneSignal != null ){
 			// The callback is cleared before it is invoked, so it fires once, and a callback that
 			// starts a new fade can register its own callback without it being erased.
-			Action itsTempSignal = itsDoneSignal;
+			Action theDoneSignal = itsDoneSignal;
 			itsDoneSignal = null;
-			itsTempSignal ();
+			theDoneSignal ();
 		}
 	}
 

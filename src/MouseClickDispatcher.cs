@@ -60,70 +60,70 @@ public class MouseClickDispatcher : MonoBehaviour {
 		if (isActive) {
 			// Raycastでマウス位置にあるオブジェクトを見つける
 			// ※2Dは奥行き方向(HITされるオブジェクト数/パフォーマンス)を考慮してコライダーを可能な限り縮小すること
-			RaycastHit2D itsHit;
-			MouseClickReceiver itsReceiver;
-			int itsButtonIndex;
-			Vector3 itsMousePos = Input.mousePosition;
+			RaycastHit2D theHit;
+			MouseClickReceiver theReceiver;
+			int theButtonIndex;
+			Vector3 theMousePos = Input.mousePosition;
 			// Positions outside the camera viewport are treated as hovering nothing, which also
 			// covers a pointer outside the window.
-			if (itsUnitRect.Contains (itsCamera.ScreenToViewportPoint (itsMousePos))) {
+			if (itsUnitRect.Contains (itsCamera.ScreenToViewportPoint (theMousePos))) {
 				// A zero-direction Raycast hits only colliders overlapping the point; only the
 				// first hit is checked for a receiver.
-				itsHit = Physics2D.Raycast (itsCamera.ScreenToWorldPoint (Input.mousePosition), itsZeroVector);
-				if (itsHit.collider != null) {
-					itsReceiver = itsHit.collider.GetComponent<MouseClickReceiver>();
+				theHit = Physics2D.Raycast (itsCamera.ScreenToWorldPoint (Input.mousePosition), itsZeroVector);
+				if (theHit.collider != null) {
+					theReceiver = theHit.collider.GetComponent<MouseClickReceiver>();
 				} else {
-					itsReceiver = null;
+					theReceiver = null;
 				}
 			} else {
-				itsReceiver = null;
+				theReceiver = null;
 			}
 
-			if (itsReceiver != null) {
+			if (theReceiver != null) {
 				if (itsCurrentReceiver != null) {
 					// On a change of target the old receiver gets MouseOut before the new one gets
 					// MouseIn, and the double-click window resets.
-					if (itsReceiver != itsCurrentReceiver) {
+					if (theReceiver != itsCurrentReceiver) {
 						itsCurrentReceiver.MouseOut ();
-						itsCurrentReceiver = itsReceiver;
+						itsCurrentReceiver = theReceiver;
 						SetTargetType(itsCurrentReceiver.MouseIn ());
 						itsStayFlag = false;
 					} else if (isStayMessageEnable) {
 						itsCurrentReceiver.MouseOver ();
 					}
 				} else {
-					itsCurrentReceiver = itsReceiver;
+					itsCurrentReceiver = theReceiver;
 					SetTargetType(itsCurrentReceiver.MouseIn ());
 					itsStayFlag = false;
 				}
 
 				// マウスボタンの取得
 				if (Input.GetMouseButtonDown(0)) {
-					itsButtonIndex = 0;
+					theButtonIndex = 0;
 				} else if (Input.GetMouseButtonDown (1)) {
-					itsButtonIndex = 1;
+					theButtonIndex = 1;
 				} else {
-					itsButtonIndex = -1;
+					theButtonIndex = -1;
 				}
 
 				// マウスイベント
-				if (0 <= itsButtonIndex) {
-					float itsSystemTime = Time.time;
+				if (0 <= theButtonIndex) {
+					float theSystemTime = Time.time;
 					// A second press within 0.5 s, on the same receiver, less than 3 pixels away,
 					// gets 10 added: 0 becomes 10 and 1 becomes 11, marking a double click.
-					if (itsSystemTime < itsMouseTime + 0.5f) {
+					if (theSystemTime < itsMouseTime + 0.5f) {
 						if (itsStayFlag) {
-							if ((itsMousePos - itsMousePosition).magnitude < 3f) {
-								itsButtonIndex += 10;
+							if ((theMousePos - itsMousePosition).magnitude < 3f) {
+								theButtonIndex += 10;
 							}
 						}
 					}
-					itsReceiver.MouseButton (itsButtonIndex);
-					itsMousePosition = itsMousePos;
-					itsMouseTime = itsSystemTime;
+					theReceiver.MouseButton (theButtonIndex);
+					itsMousePosition = theMousePos;
+					itsMouseTime = theSystemTime;
 					itsStayFlag = true;
-					itsHoldButton = itsButtonIndex;
-					itsHoldReceiver = itsReceiver;
+					itsHoldButton = theButtonIndex;
+					itsHoldReceiver = theReceiver;
 				} else {
 					if (0 <= itsHoldButton) {
 						// Held codes can be 10 or 11, so % 10 recovers the real mouse button.

@@ -9,23 +9,23 @@ using UnityEngine.UI;
 public class SettingSpriteSetup : MonoBehaviour {
 
 	void Awake () {
-		var itsButtonSprite = DialogSpriteProvider.GetButtons();
-		var itsLabelSprite = DialogSpriteProvider.GetUiLabel();
-		var itsFrameSprite = DialogSpriteProvider.GetFrame();
+		var theButtonSprite = DialogSpriteProvider.GetButtons();
+		var theLabelSprite = DialogSpriteProvider.GetUiLabel();
+		var theFrameSprite = DialogSpriteProvider.GetFrame();
 
-		var itsSettingPanel = transform.Find ("SettingPanel");
-		var itsAudioWindow = itsSettingPanel.Find ("AudioWindow");
-		var itsWinSizeWindow = itsSettingPanel.Find ("WinSizeWindow");
-		itsSettingPanel.GetComponent<Image> ().sprite = DialogSpriteProvider.GetPlane ();
-		itsAudioWindow.GetComponent<Image> ().sprite = itsFrameSprite [0];
-		itsAudioWindow.Find ("AudioLabel").GetComponent<Image> ().sprite = itsLabelSprite [0];
-		UiSpriteUtil.SetupSliderT (itsAudioWindow.Find ("AudioVolumeSlider"), DialogSpriteProvider.GetSlider ());
-		UiSpriteUtil.SetupButtonS (itsAudioWindow.Find ("CloseButton"), itsButtonSprite, 0);
+		var theSettingPanel = transform.Find ("SettingPanel");
+		var theAudioWindow = theSettingPanel.Find ("AudioWindow");
+		var theWinSizeWindow = theSettingPanel.Find ("WinSizeWindow");
+		theSettingPanel.GetComponent<Image> ().sprite = DialogSpriteProvider.GetPlane ();
+		theAudioWindow.GetComponent<Image> ().sprite = theFrameSprite [0];
+		theAudioWindow.Find ("AudioLabel").GetComponent<Image> ().sprite = theLabelSprite [0];
+		UiSpriteUtil.SetupSliderT (theAudioWindow.Find ("AudioVolumeSlider"), DialogSpriteProvider.GetSlider ());
+		UiSpriteUtil.SetupButtonS (theAudioWindow.Find ("CloseButton"), theButtonSprite, 0);
 
-		itsWinSizeWindow.GetComponent<Image> ().sprite = itsFrameSprite [0];
-		itsWinSizeWindow.Find ("WinSizeLabel").GetComponent<Image> ().sprite = itsLabelSprite [1];
-		UiSpriteUtil.SetupButtonS (itsWinSizeWindow.Find ("CloseButton"), itsButtonSprite, 0);
-		UiSpriteUtil.SetupTogglesT (itsWinSizeWindow, DialogSpriteProvider.GetToggle());
+		theWinSizeWindow.GetComponent<Image> ().sprite = theFrameSprite [0];
+		theWinSizeWindow.Find ("WinSizeLabel").GetComponent<Image> ().sprite = theLabelSprite [1];
+		UiSpriteUtil.SetupButtonS (theWinSizeWindow.Find ("CloseButton"), theButtonSprite, 0);
+		UiSpriteUtil.SetupTogglesT (theWinSizeWindow, DialogSpriteProvider.GetToggle());
 
 		// Removing only this component leaves the skinned objects in place; it has no work after
 		// Awake.

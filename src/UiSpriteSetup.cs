@@ -8,24 +8,24 @@ using UnityEngine.UI;
 public class UiSpriteSetup: MonoBehaviour {
 
 	void Awake () {
-		var itsNumber = GameSpriteProvider.GetUiDigits ();
-		var itsLabel = GameSpriteProvider.GetUiLabel ();
-		var itsButton = GameSpriteProvider.GetUiButtons ();
+		var theNumber = GameSpriteProvider.GetUiDigits ();
+		var theLabel = GameSpriteProvider.GetUiLabel ();
+		var theButton = GameSpriteProvider.GetUiButtons ();
 
-		var itsUiTop = transform;
-		itsUiTop.Find ("BugRemainDisplay").GetComponent<NumberDisplay> ().SetDigitSprites (itsNumber);
-		itsUiTop.Find ("TryRemainDisplay").GetComponent<NumberDisplay> ().SetDigitSprites (itsNumber);
-		itsUiTop.Find ("BugRemainLabel").GetComponent<Image> ().sprite = itsLabel [1];
-		itsUiTop.Find ("TryRemainLabel").GetComponent<Image> ().sprite = itsLabel [0];
+		var theUiTop = transform;
+		theUiTop.Find ("BugRemainDisplay").GetComponent<NumberDisplay> ().SetDigitSprites (theNumber);
+		theUiTop.Find ("TryRemainDisplay").GetComponent<NumberDisplay> ().SetDigitSprites (theNumber);
+		theUiTop.Find ("BugRemainLabel").GetComponent<Image> ().sprite = theLabel [1];
+		theUiTop.Find ("TryRemainLabel").GetComponent<Image> ().sprite = theLabel [0];
 
-		itsUiTop.Find ("GameTitle").GetComponent<Image> ().sprite = GameSpriteProvider.GetTitle ();
+		theUiTop.Find ("GameTitle").GetComponent<Image> ().sprite = GameSpriteProvider.GetTitle ();
 
-		UiSpriteUtil.SetupButtonS (itsUiTop.Find ("StartButton"), itsButton, 0);
+		UiSpriteUtil.SetupButtonS (theUiTop.Find ("StartButton"), theButton, 0);
 		// Indices 0, 4, 8, 12 and 16 assume the button array holds at least 20 sprites.
-		UiSpriteUtil.SetupButtonS (itsUiTop.Find ("QuitButton"), itsButton, 16);
-		UiSpriteUtil.SetupButtonS (itsUiTop.Find ("HelpButton"), itsButton, 12);
-		UiSpriteUtil.SetupButtonS (itsUiTop.Find ("AudioButton"), itsButton, 8);
-		UiSpriteUtil.SetupButtonS (itsUiTop.Find ("WinSizeButton"), itsButton, 4);
+		UiSpriteUtil.SetupButtonS (theUiTop.Find ("QuitButton"), theButton, 16);
+		UiSpriteUtil.SetupButtonS (theUiTop.Find ("HelpButton"), theButton, 12);
+		UiSpriteUtil.SetupButtonS (theUiTop.Find ("AudioButton"), theButton, 8);
+		UiSpriteUtil.SetupButtonS (theUiTop.Find ("WinSizeButton"), theButton, 4);
 
 		Destroy (this);
 	}

@@ -11,12 +11,12 @@ public class UiSpriteUtil {
 	/// </summary>
 	public static void SetupButtonS(Transform theButton, Sprite[] theSprites, int theStart) {
 		theButton.GetComponent<Image>().sprite = theSprites[theStart];
-		Button itsButton = theButton.GetComponent<Button>();
-		SpriteState itsState = itsButton.spriteState;
-		itsState.highlightedSprite = theSprites[theStart + 1];
-		itsState.pressedSprite = theSprites[theStart + 2];
-		itsState.disabledSprite = theSprites[theStart + 3];
-		itsButton.spriteState = itsState;
+		Button theUiButton = theButton.GetComponent<Button>();
+		SpriteState theState = theUiButton.spriteState;
+		theState.highlightedSprite = theSprites[theStart + 1];
+		theState.pressedSprite = theSprites[theStart + 2];
+		theState.disabledSprite = theSprites[theStart + 3];
+		theUiButton.spriteState = theState;
 	}
 
 	/// <summary>
@@ -32,9 +32,9 @@ public class UiSpriteUtil {
 	/// Every Toggle below, inactive ones too, gets sprite 0 on its background and 1 on its checkmark.
 	/// </summary>
 	public static void SetupTogglesT(Transform theTransform, Sprite[] theSprites) {
-		foreach (Toggle itsToggle in theTransform.GetComponentsInChildren<Toggle>(true)) {
-			itsToggle.targetGraphic.GetComponent<Image>().sprite = theSprites[0];
-			itsToggle.graphic.GetComponent<Image>().sprite = theSprites[1];
+		foreach (Toggle theToggle in theTransform.GetComponentsInChildren<Toggle>(true)) {
+			theToggle.targetGraphic.GetComponent<Image>().sprite = theSprites[0];
+			theToggle.graphic.GetComponent<Image>().sprite = theSprites[1];
 		}
 	}
 
