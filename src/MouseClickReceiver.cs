@@ -55,7 +55,7 @@ public class MouseClickReceiver : MonoBehaviour {
 			itsMouseStaySignal = theMouseStaySignal;
 		}
 		if (theMouseEnterSignal == null) {
-			isEnterMessageEnable = false;;
+			isEnterMessageEnable = false;
 		} else {
 			itsMouseEnterSignal = theMouseEnterSignal;
 		}
