@@ -20,7 +20,7 @@ public class GameTests {
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
 	}
 
-	// -- The jobs, through the scene as example/ builds it.
+	// -- What the player can do, through the scene as example/ builds it.
 
 	[Fact]
 	public void OpeningFadesInAndDealsARound() {
@@ -170,7 +170,7 @@ public class GameTests {
 		Assert.Contains("AudioVolume=420", File.ReadAllText(PlayerPrefs.path));
 	}
 
-	// -- The rules the jobs rest on.
+	// -- The rules the game rests on.
 
 	[Fact]
 	public void RandomOrderIsAPermutationAndInvertItsInverse() {
